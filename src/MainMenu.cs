@@ -162,6 +162,7 @@ public class MainMenu : MonoBehaviour {
 					// The settings must reach CrossLevelControl here, before the briefing shows,
 					// because StartMission only loads the scene with whatever was last sent.
 					hit.collider.gameObject.GetComponent<GenericMissionControl>().SendMissionData();
+					MissionBriefing.guiText.text = crossLevelControl.GetComponent<CrossLevelControl>().missionDescription;
 					
 					StartCoroutine (ChangeFrame(MissionBriefing));
 				}
