@@ -105,7 +105,7 @@ public static class Host
 			string text = g.GetComponent<GUIText>() ? g.GetComponent<GUIText>().text : g.GetComponent<Text>() ? g.GetComponent<Text>().text : null;
 			Sprite sprite = g.GetComponent<SpriteRenderer>() ? g.GetComponent<SpriteRenderer>().sprite : g.GetComponent<Image>() ? g.GetComponent<Image>().sprite : null;
 			if (text != null) Engine.Output(g.name + ": " + text.Replace("\n", "\n    "));
-			if (sprite) Engine.Output(g.name + " [" + sprite.name + "]");
+			if (sprite) Engine.Output(g.name + " [" + sprite.name + "] at " + g.transform.position);
 		}
 	}
 }
