@@ -60,6 +60,8 @@ public static class Host
 		if (word.Length == 0) return true;
 		KeyCode key;
 		GameObject target = word.Length > 1 ? Object(word[1], word.Length > 2 && word[0] == "click" ? int.Parse(word[2]) : 1) : null;
+		if (target == null && (word[0] == "click" || word[0] == "hold" && !Enum.TryParse(word[1], out key)))
+			Engine.Output("no active object " + word[1]);
 		switch (word[0])
 		{
 			case "quit": return false;
@@ -78,15 +80,13 @@ public static class Host
 				Input.HoldMouse(Input.mousePosition, false);
 				break;
 			case "click":
-				if (target == null) break;
+				if (!target) break;
 				if (uiButtons.ContainsKey(word[1])) uiButtons[word[1]](target);
 				else Input.Click(ScreenPoint(target));
 				Engine.Step();
 				break;
 			default: Engine.Output("unknown command: " + word[0]); break;
 		}
-		if (word.Length > 1 && target == null && (word[0] == "click" || word[0] == "hold" && !Enum.TryParse(word[1], out key)))
-			Engine.Output("no active object " + word[1]);
 		return !Application.quit;
 	}
 

@@ -107,11 +107,11 @@ public class MissionGUIControl : MonoBehaviour {
 	
 	public void TerminateTorpeda () {
 		
+		Destroy (torpedasArray [torpedaIndex]);
 		if (torpedaAmmount <= 20)
 			torpedaIndex++;
 		
 		startTorpeda = false;
-		Destroy (torpedasArray [0]);
 		
 		if (torpedaAmmount > 20)
 			TorpedaGUISpawn ();
