@@ -17,8 +17,10 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, time;
+		internal static double now;
+		public static float deltaTime;
 		public static float timeScale = 1;
+		public static float time { get { return (float)now; } }
 	}
 
 	/// <summary>The host presses a key or the mouse for one frame, or holds it.</summary>
