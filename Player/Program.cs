@@ -58,9 +58,10 @@ public static class Host
 	{
 		string[] word = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (word.Length == 0) return true;
-		KeyCode key;
+		KeyCode key = KeyCode.Space;
+		bool isKey = word.Length > 1 && Enum.TryParse(word[1], out key);
 		GameObject target = word.Length > 1 ? Object(word[1], word.Length > 2 && word[0] == "click" ? int.Parse(word[2]) : 1) : null;
-		if (target == null && (word[0] == "click" || word[0] == "hold" && !Enum.TryParse(word[1], out key)))
+		if (target == null && (word[0] == "click" || word[0] == "hold" && !isKey))
 			Engine.Output("no active object " + word[1]);
 		switch (word[0])
 		{
@@ -73,10 +74,10 @@ public static class Host
 				Engine.Step();
 				break;
 			case "hold":
-				if (Enum.TryParse(word[1], out key)) Input.Hold(key, true);
+				if (isKey) Input.Hold(key, true);
 				else if (target != null) { Input.Click(ScreenPoint(target)); Input.HoldMouse(ScreenPoint(target), true); }
 				Engine.Run(float.Parse(word[2]));
-				if (Enum.TryParse(word[1], out key)) Input.Hold(key, false);
+				if (isKey) Input.Hold(key, false);
 				Input.HoldMouse(Input.mousePosition, false);
 				break;
 			case "click":
