@@ -74,7 +74,7 @@ public static partial class Scenes
 		control.mediumShip = Ship("MediumShip", ShipController.ShipType.medium, 2, blastSound, missile);
 		control.heavyShip = Ship("HeavyShip", ShipController.ShipType.heavy, 2, blastSound, missile);
 		control.pirateShip = Ship("PirateShip", ShipController.ShipType.medium, 2, blastSound, missile);
-		control.civilianShip = Ship("CivilianShip", ShipController.ShipType.civilian, 0.8f, blastSound, missile);
+		control.civilianShip = Ship("CivilianShip", ShipController.ShipType.civilian, 0, blastSound, missile);
 
 		// The mission GUI: ships left, platform health, one icon per torpedo.
 		GameObject gui = control.missionGUI = Obj("MissionGUI", camera, 1.2f, 0.9f, 0.5f);

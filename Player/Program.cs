@@ -15,6 +15,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -66,7 +67,7 @@ public static class Host
 		switch (word[0])
 		{
 			case "quit": return false;
-			case "wait": Engine.Run(float.Parse(word[1])); break;
+			case "wait": Engine.Run(float.Parse(word[1], CultureInfo.InvariantCulture)); break;
 			case "focus": Engine.Focus(); break;
 			case "show": Show(); break;
 			case "key":
@@ -76,7 +77,7 @@ public static class Host
 			case "hold":
 				if (isKey) Input.Hold(key, true);
 				else if (target != null) { Input.Click(ScreenPoint(target)); Input.HoldMouse(ScreenPoint(target), true); }
-				Engine.Run(float.Parse(word[2]));
+				Engine.Run(float.Parse(word[2], CultureInfo.InvariantCulture));
 				if (isKey) Input.Hold(key, false);
 				Input.HoldMouse(Input.mousePosition, false);
 				break;

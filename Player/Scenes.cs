@@ -73,7 +73,7 @@ public static partial class Scenes
 		Obj("AdMobBanner").AddComponent<AdMobWrapper.AdMobBanner>();
 
 		// The first menu.
-		GameObject first = menu.FirstMenu = Obj("MainMenu");
+		GameObject first = menu.FirstMenu = Obj("MainMenu", menu.FrameGround);
 		Button("ClassicGameButton", first, 0, 0.45f);
 		Button("CareerButton", first, 0, 0.15f);
 		Button("InstructionButton", first, 0, -0.15f);
@@ -86,7 +86,7 @@ public static partial class Scenes
 		texts.instructionButton = Label("InstructionLabel", first, 0.5f, 0.43f);
 
 		// Classic: its texts, the start button and the record grid.
-		GameObject classic = menu.ClassicMenu = Obj("ClassicMenu");
+		GameObject classic = menu.ClassicMenu = Obj("ClassicMenu", menu.FrameGround);
 		ClassicMenu classicMenu = classic.AddComponent<ClassicMenu>();
 		classicMenu.crossLevelControl = Host.crossLevelControl;
 		classicMenu.classicGameTitle = Label("ClassicTitle", classic, 0.5f, 0.9f);
@@ -99,7 +99,7 @@ public static partial class Scenes
 		for (int i = 0; i < 10; i++)
 			menu.ShipsFighted[i] = Picture("ShipFighted", classic, -0.9f + 0.2f * i, -0.2f, 0, false);
 
-		GameObject instruction = menu.Instruction = Obj("Instruction");
+		GameObject instruction = menu.Instruction = Obj("Instruction", menu.FrameGround);
 		InstructionText instructionText = instruction.AddComponent<InstructionText>();
 		instructionText.titleText = Label("InstructionTitle", instruction, 0.5f, 0.9f);
 		instructionText.instructionText = Label("InstructionText", instruction, 0.1f, 0.8f);
@@ -108,13 +108,13 @@ public static partial class Scenes
 		WorldMap(menu);
 
 		// The briefing shows its text on the frame's own GUIText.
-		GameObject briefing = menu.MissionBriefing = Obj("MissionBriefing", null, 0.1f, 0.9f);
+		GameObject briefing = menu.MissionBriefing = Obj("MissionBriefing", menu.FrameGround, 0.1f, 0.9f);
 		briefing.AddComponent<GUIText>();
 		Button("StartMission", briefing, 0.9f, -0.7f);
 		Button("BackToWorldMap", briefing, -1.5f, -0.8f);
 		texts.startMissionButtonText = Label("StartMissionLabel", briefing, 0.75f, 0.15f);
 
-		GameObject exit = menu.ExitMenu = Obj("ExitMenu");
+		GameObject exit = menu.ExitMenu = Obj("ExitMenu", menu.FrameGround);
 		ExitMenu exitMenu = exit.AddComponent<ExitMenu>();
 		exitMenu.header = Label("ExitTitle", exit, 0.5f, 0.7f);
 		exitMenu.yes = Label("ExitYesLabel", exit, 0.36f, 0.35f);
@@ -133,7 +133,7 @@ public static partial class Scenes
 
 	static void WorldMap(MainMenu menu)
 	{
-		GameObject map = menu.WorldMap = Obj("WorldMap");
+		GameObject map = menu.WorldMap = Obj("WorldMap", menu.FrameGround);
 		WorldMapControl control = map.AddComponent<WorldMapControl>();
 		control.crossLevelControl = Host.crossLevelControl;
 		GameObject info = Obj("playerInfo", map);
@@ -142,7 +142,6 @@ public static partial class Scenes
 		control.currentRankText = Label("CurrentRank", info, 0.05f, 0.85f).gameObject;
 		control.shoulderStraps = Picture("ShoulderStraps", info);
 		control.shoulderStraps.AddComponent<ShoulderStrapsControl>().viewportPosition = new Vector3(0.9f, 0.88f, 10);
-		Label("gratsText", map, 0.5f, 0.9f);
 		Button("BackToMainMenu", map, -1.5f, -0.8f);
 		string[] ranks = { "cptLow", "cptMid", "cptHigh", "admrlLow", "admrlMid", "admrlHigh", "admrlTop" };
 		Sprite[] rankArt = System.Array.ConvertAll(ranks, Art);
@@ -168,6 +167,7 @@ public static partial class Scenes
 
 		GameObject rankUp = control.rankUpMenu = Obj("RankUp", null, 0, 0, -1);
 		RankUp up = rankUp.AddComponent<RankUp>();
+		Label("gratsText", rankUp, 0.5f, 0.9f);
 		up.currentRankSprite = Picture("RankSprite", rankUp, 0, 0.3f);
 		up.rankName = Label("RankName", rankUp, 0.5f, 0.6f).gameObject;
 		up.rankDescription = Label("RankDescription", rankUp, 0.3f, 0.5f).gameObject;
@@ -196,7 +196,7 @@ public static partial class Scenes
 		Image(coin);
 		Host.uiButtons["SyladexCoin"] = g => g.GetComponent<Coin>().OpenCrosslinksPanel();
 
-		GameObject appPanel = Obj("AppPanel", canvas);
+		GameObject appPanel = Image(Obj("AppPanel", canvas));
 		CrossLinksAppPanel app = appPanel.AddComponent<CrossLinksAppPanel>();
 		app.AppIcon = Image(Obj("AppIcon", appPanel));
 		app.AppName = Obj("AppName", appPanel);
@@ -227,10 +227,10 @@ public static partial class Scenes
 		panel.AppName.AddComponent<Text>();
 		panel.AppPromoText = Obj("PushPromoText", pushPanel, 0, 50);
 		panel.AppPromoText.AddComponent<Text>();
-		GameObject button = Obj("PushButton", pushPanel, 0, -150);
+		GameObject button = Image(Obj("PushButton", pushPanel, 0, -150));
 		panel.ButtonText = Obj("PushButtonText", button);
 		panel.ButtonText.AddComponent<Text>();
-		Obj("PushClose", pushPanel, 300, 200);
+		Image(Obj("PushClose", pushPanel, 300, 200));
 		Host.uiButtons["PushButton"] = g => g.transform.parent.GetComponent<PushPanel>().OpenLink();
 		Host.uiButtons["PushClose"] = g => g.transform.parent.GetComponent<PushPanel>().CloseWindow();
 	}

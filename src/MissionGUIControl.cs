@@ -107,7 +107,8 @@ public class MissionGUIControl : MonoBehaviour {
 	
 	public void TerminateTorpeda () {
 		
-		Destroy (torpedasArray [torpedaIndex]);
+		if (torpedaIndex < torpedasArray.Length)
+			Destroy (torpedasArray [torpedaIndex]);
 		if (torpedaAmmount <= 20)
 			torpedaIndex++;
 		

@@ -64,6 +64,9 @@ public class CrosspromoTests : IDisposable
 		Assert.Equal(new[] { "Word Kite", "New letters to fly this week!", "Try it" }, new[] { UIText("PushAppName"), UIText("PushPromoText"), UIText("PushButtonText") });
 		Assert.Equal("wordkite.png", Sprite(Game.Find("PushIcon")));
 		Assert.Contains(Report("PushShow", " PushCampaignId=101"), Received());
+		Game.Do("show");
+		Assert.Contains("PushButton [PushButton] at (640.0, 210.0, 0.0)", Game.Output);
+		Assert.Contains("PushClose [PushClose] at (940.0, 560.0, 0.0)", Game.Output);
 
 		Game.Do("click PushButton");
 		Assert.Contains("open url: market://details?id=com.example.wordkite", Game.Output);
@@ -107,6 +110,8 @@ public class CrosspromoTests : IDisposable
 			apps.Select(a => a.transform.FindChild("AppName").GetComponent<Text>().text + "|" + a.transform.FindChild("AppPromoText").GetComponent<Text>().text + "|" + Sprite(a.transform.FindChild("AppIcon").gameObject)));
 		Assert.Equal(new[] { "SideAppsTable", "SideAppsTable", "AppsContainer" }, apps.Select(a => a.transform.parent.name));
 		Assert.Equal("banner.png", Sprite(Game.Find("Banner")));
+		Game.Do("show");
+		Assert.Equal(3, Game.Output.Count(l => l.StartsWith("AppPanel(Clone) [AppPanel]")));
 
 		Game.Do("click AppPanel(Clone)", "click Banner");
 		Assert.Equal(new[] { "open url: market://details?id=com.example.stargarden", "open url: market://details?id=com.example.tinytrain" }, Game.Output.Where(l => l.StartsWith("open url")));

@@ -36,10 +36,11 @@ public class MenuTests
 	[Fact]
 	public void SplashPicksThePreviewFillsSettingsAndOpensTheMenu()
 	{
-		CultureInfo culture = CultureInfo.CurrentUICulture;
+		CultureInfo culture = CultureInfo.CurrentUICulture, numbers = CultureInfo.CurrentCulture;
 		try
 		{
-			CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
+			// On a Russian system the host still reads "0.1" seconds.
+			CultureInfo.CurrentUICulture = CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
 			AudioListener.pause = true;
 			Game.Start();
 			Game.Do("wait 0.1");
@@ -47,7 +48,7 @@ public class MenuTests
 			Assert.Equal(1, PlayerPrefs.GetInt("soundOn"));
 			Assert.False(AudioListener.pause);
 
-			CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+			CultureInfo.CurrentUICulture = CultureInfo.CurrentCulture = new CultureInfo("en-US");
 			AudioListener.pause = false;
 			Game.Start();
 			PlayerPrefs.SetInt("soundOn", 0);
@@ -70,7 +71,7 @@ public class MenuTests
 			Assert.Equal("How to play", Game.Text("InstructionLabel"));
 			NoExceptions();
 		}
-		finally { CultureInfo.CurrentUICulture = culture; }
+		finally { CultureInfo.CurrentUICulture = culture; CultureInfo.CurrentCulture = numbers; }
 	}
 
 	[Fact]
@@ -159,11 +160,13 @@ public class MenuTests
 		c.shipsToDestroy = c.torpedaAmmount = 1;
 		c.allowLight = c.allowHeavy = c.isNight = c.hasMines = c.hasIcebergs = true;
 		c.allowMedium = false;
-		Game.Do("click StartClassicGameButton");
+		Game.Do("click StartClassicGameButton", "click StartClassicGameButton");
 		Assert.NotNull(Game.Find("loadingScreen"));
+		Assert.Equal("", Shown());
 		Assert.Null(Game.Find("AdMobBanner"));
 		Assert.Null(Game.Find("SyladexCoin"));
 		Game.Do("wait 1.5");
+		Assert.Single(Game.Output, "log: AdMob interstitial 0 would be shown");
 		int ad = Game.Output.IndexOf("log: AdMob interstitial 0 would be shown");
 		Assert.InRange(ad, 0, Game.Output.IndexOf("scene: Mission") - 1);
 		Assert.Equal(CrossLevelControl.MissionType.classic, c.missionType);
@@ -242,6 +245,7 @@ public class MenuTests
 
 		Game.Do("click OkRankUpButton", "wait 0.1");
 		Assert.Null(Game.Find("RankUp(Clone)"));
+		Assert.Null(Game.Find("gratsText"));
 		Assert.Equal(3, Markers().Length);
 		Assert.NotNull(Game.Find("BackToMainMenu"));
 		NoExceptions();

@@ -80,6 +80,13 @@ public class MissionTests
 		Game.Do("click FireButton", "wait 0.1");
 		Assert.Null(Game.Find("Torpeda(Clone)"));
 		Assert.Equal(0.55f, Game.Find("MasterLight").GetComponent<Light>().intensity);
+
+		// Space still launches one past the last; its end destroys no icon and stops the GUI launch.
+		Game.Do("key Space", "wait 5");
+		Assert.DoesNotContain(Game.Output, l => l.StartsWith("exception"));
+		int lines = Game.Output.Count;
+		Game.Do("wait 1");
+		Assert.Equal(lines, Game.Output.Count);
 	}
 
 	[Fact]
@@ -168,6 +175,13 @@ public class MissionTests
 		Mission(CrossLevelControl.MissionType.pirate);
 		Game.Do("wait 40");
 		Assert.True(Control.civilianHijacked);
+
+		// A pirate entering from the right is sunk from the fully turned periscope before it reaches the civilian.
+		Mission(CrossLevelControl.MissionType.pirate, set: s => UnityEngine.Random.seed = 2);
+		Assert.True(Game.Find("PirateShip(Clone)").transform.position.x > 1.8f);
+		Game.Do("hold LeftArrow 1.5", "key Space", "wait 5");
+		Assert.Equal(1, Control.shipsDestroyed);
+		Assert.False(Control.civilianHit || Control.civilianHijacked);
 
 		Mission(CrossLevelControl.MissionType.protect, 4, 10000);
 		int missiles = 0;
