@@ -49,7 +49,7 @@ public class AutoType : MonoBehaviour {
 			if(sound)
 				audio.PlayOneShot(sound);
 			
-			if(guiText.text.Length == count)
+			if(count == message.Length)
 			{
 				count = 0;
 				typing = false;

@@ -49,7 +49,7 @@ public class ClassicMenu : MonoBehaviour {
 			//Если длинна строки равна 43 и последняя буква не пробел
 			if (lineLength == 43)
 			{
-				if (whitespacePosition != tempString.Length)
+				if (whitespacePosition != tempString.Length && wordLength < lineLength)
 				{
 					tempString = tempString.Insert (whitespacePosition,"\n");
 					lineLength=wordLength;

@@ -278,10 +278,10 @@ public class GenericMissionControl : MonoBehaviour {
 			// At the 17th character, if the line has an earlier space, the newline goes right
 			// after that space and the partial word carries over as the new line length. For
 			// example, "AAAA " plus twelve B's breaks after the space, leaving lineLength 12. If
-			// the 17th character is itself a space, the newline is appended and the count restarts
-			// at 0.
+			// the 17th character is itself a space, or the line has no space, the newline is appended
+			// and the count restarts at 0.
 			if (lineLength == 17) {
-				if (whitespacePosition != tempString.Length) {
+				if (whitespacePosition != tempString.Length && wordLength < lineLength) {
 					tempString = (tempString.Insert(whitespacePosition, "\n"));
 					lineLength = wordLength;
 				} else {

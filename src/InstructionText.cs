@@ -36,7 +36,7 @@ public class InstructionText : MonoBehaviour {
 					
 					if (lineLength == 43)
 					{
-						if (whitespacePosition != tempString.Length) {
+						if (whitespacePosition != tempString.Length && wordLength < lineLength) {
 							tempString = tempString.Insert(whitespacePosition, "\n");
 							lineLength = wordLength;
 						}

@@ -115,7 +115,7 @@ public class RankUp : MonoBehaviour {
 			
 			if (lineLength == 35) 
 			{				
-				if (whitespacePosition != tempString.Length){
+				if (whitespacePosition != tempString.Length && wordLength < lineLength){
 					
 					tempString = tempString.Insert(whitespacePosition, "\n");
 					lineLength = wordLength;

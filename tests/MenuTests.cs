@@ -332,12 +332,12 @@ public class MenuTests
 			return m.missionNameText.guiText.text;
 		};
 		Assert.Equal("Sink the pirates \nbefore they \nreach port", name("Sink the pirates before they reach port"));
-		// A word longer than the line is never broken: the break goes before it, then once more at the same place.
-		Assert.Equal("\nABCDEFGHIJKLMNOPQRSTUV", name("ABCDEFGHIJKLMNOPQRSTUV"));
-		Assert.Equal("Go \n\nABCDEFGHIJKLMNOPQRSTUV", name("Go ABCDEFGHIJKLMNOPQRSTUV"));
-		// A newline restarts the line but not the word, so a long next line breaks back on the line before.
+		// A line with no space of its own breaks at its 17th character.
+		Assert.Equal("ABCDEFGHIJKLMNOPQ\nRSTUV", name("ABCDEFGHIJKLMNOPQRSTUV"));
+		Assert.Equal("Go \nABCDEFGHIJKLMNOPQ\nRSTUV", name("Go ABCDEFGHIJKLMNOPQRSTUV"));
+		// A newline restarts the line, and a space before it is not the line's own.
 		Assert.Equal("Day one\nstarts quietly \nhere", name("Day one\nstarts quietly here"));
-		Assert.Equal("Day \none\nABCDEFGHIJKLMNOPQRS", name("Day one\nABCDEFGHIJKLMNOPQRS"));
+		Assert.Equal("Day one\nABCDEFGHIJKLMNOPQ\nRS", name("Day one\nABCDEFGHIJKLMNOPQRS"));
 
 		RankUp up = new GameObject("RankUp").AddComponent<RankUp>();
 		up.rankDescription = new GameObject("Description");

@@ -290,7 +290,11 @@ public class MissionTests
 		Game.Do("wait 0.1");
 		Control.civilianHit = condition == "won";
 		Control.shipsDestroyed = condition == "won" ? 2 : 3;
-		Game.Do("wait 5");
+		Game.Do("wait 1");
+		AutoType result = Game.Find("ResultText").GetComponent<AutoType>();
+		Assert.True(result.typing);
+		Game.Do("wait 4");
+		Assert.False(result.typing);
 		Assert.Equal(condition == "won" ? "Mission complete" : "Mission failed", Game.Text("ResultText"));
 		Assert.Equal(condition == "won" ? 1 : 0, PlayerPrefs.GetInt("playerMissionsCompleted"));
 		Assert.Equal(condition == "won" ? 1 : 2, PlayerPrefs.GetInt("MissionsToComplete"));

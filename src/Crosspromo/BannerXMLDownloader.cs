@@ -48,6 +48,7 @@ namespace Crosspromo
                 print(XmlFile.text);
                 Debug.Log(Exception.Message);
             }
+            XmlFile.Dispose();
         }
     }
 }

@@ -53,6 +53,7 @@ namespace Crosspromo
 
                 OnCrossLinksXmlDownloadFailed();
             }
+            XmlFile.Dispose();
         }
     }
 }

@@ -56,13 +56,15 @@ namespace Crosspromo
             if (IconFile.error == null)
             {
                 Sprite sprite = new Sprite();
+                Texture2D texture = IconFile.texture;
                 // The rect covers the full texture with a bottom-left pivot, and white at full
                 // alpha shows the image untinted.
-                sprite = Sprite.Create(IconFile.texture, new Rect(0f, 0f, IconFile.texture.width, IconFile.texture.height), new Vector2(0, 0));
+                sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0, 0));
 
                 AppIcon.GetComponent<Image>().color = new Color32(255,255,255,255);
                 AppIcon.GetComponent<Image>().sprite = sprite;
             }
+            IconFile.Dispose();
         }
 
         public void OpenLink() {

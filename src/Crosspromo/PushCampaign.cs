@@ -5,6 +5,7 @@
  * show at once, so calling it counts as a show.
  */
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Crosspromo
@@ -31,7 +32,7 @@ namespace Crosspromo
             int ShowCount = PlayerPrefs.GetInt(ShowCountPrefix + PushCampaignId);
             ShowCount++;
             PlayerPrefs.SetInt(ShowCountPrefix + PushCampaignId, ShowCount);
-            PlayerPrefs.SetString(ShowTimePrefix + PushCampaignId, DateTime.Now.ToString());
+            PlayerPrefs.SetString(ShowTimePrefix + PushCampaignId, DateTime.Now.ToString(CultureInfo.InvariantCulture));
             Debug.Log("Сохраняю что кампания " + AppName + " была показана " + ShowCount + " раз");
         }
 
@@ -58,7 +59,7 @@ namespace Crosspromo
             }
             else
             {
-                TimeSpan TimeFromLastView = DateTime.Now - DateTime.Parse(PlayerPrefs.GetString(ShowTimePrefix + PushCampaignId));
+                TimeSpan TimeFromLastView = DateTime.Now - DateTime.Parse(PlayerPrefs.GetString(ShowTimePrefix + PushCampaignId), CultureInfo.InvariantCulture);
                 Int32 days = Mathf.FloorToInt((float)TimeFromLastView.TotalDays);
                 // Whole days are floored, so 1.9 days gives 1 and blocks the show while 2.0 days
                 // passes; a campaign returns only after at least two full days.

@@ -54,12 +54,14 @@ namespace Crosspromo
             if (IconFile.error == null)
             {
                 Sprite sprite = new Sprite();
+                Texture2D texture = IconFile.texture;
 
-                sprite = Sprite.Create(IconFile.texture, new Rect(0, 0, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
+                sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
 
                 AppIcon.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
                 AppIcon.GetComponent<Image>().sprite = sprite;
             }
+            IconFile.Dispose();
         }
 
         void Start()

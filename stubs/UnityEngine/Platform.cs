@@ -117,7 +117,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A plain HTTP GET, done when constructed.</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 		public readonly string url, text = "", error;
@@ -137,6 +137,9 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return true; } }
+
+		/// <summary>The request is done when constructed and holds nothing native here.</summary>
+		public void Dispose() { }
 
 		/// <summary>Sized from the PNG header.</summary>
 		public Texture2D texture
