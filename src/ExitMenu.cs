@@ -8,7 +8,7 @@ public class ExitMenu : MonoBehaviour {
 	public Sprite rusExit;
 	public Sprite enExit;
 	public GameObject gameObjectExitSprite;
-	TextAsset newbyLanguage;
+	TextAsset languageFile;
 	
 	public string DetectLanguage()
 	{
@@ -17,7 +17,7 @@ public class ExitMenu : MonoBehaviour {
 	
 	void Start () 
 	{
-		newbyLanguage = (TextAsset)Resources.Load("Localization/" + DetectLanguage() + ".xml");
+		languageFile = (TextAsset)Resources.Load("Localization/" + DetectLanguage() + ".xml");
 
 		if (DetectLanguage () == "Russian") 
 		{

@@ -11,7 +11,7 @@ public class ImagePreview : MonoBehaviour {
 	public GameObject crossLevelControl;
 	public Sprite enPreview;
 	public Sprite ruPreview;
-	private TextAsset newbyLanguage;
+	private TextAsset languageFile;
 	
 
 	
@@ -29,7 +29,7 @@ public class ImagePreview : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		newbyLanguage = (TextAsset)Resources.Load ("Localization/"+DetectLanguage()+".xml");
+		languageFile = (TextAsset)Resources.Load ("Localization/"+DetectLanguage()+".xml");
 			
 		if(DetectLanguage() == "Russian")
 			gameObject.GetComponent<SpriteRenderer>().sprite = ruPreview;

@@ -9,7 +9,7 @@ public class MissionGUIControl : MonoBehaviour {
 	
 	private GameObject[] torpedasArray;
 	
-	private int launchedTorpedasAmmount;
+	private int lastTorpedaAmmount;
 	private bool startTorpeda;
 	
 	public int shipsToDestroy;
@@ -31,7 +31,7 @@ public class MissionGUIControl : MonoBehaviour {
 	private void Start () {
 
 		torpedaAmmount = missionControl.GetComponent<MissionControl> ().torpedaAmmount; 
-		launchedTorpedasAmmount = torpedaAmmount;
+		lastTorpedaAmmount = torpedaAmmount;
 		TorpedaGUISpawn ();
 
 	}
@@ -56,10 +56,10 @@ public class MissionGUIControl : MonoBehaviour {
 				platformHealthText.guiText.text = 0.ToString ();
 		}
 
-		if (torpedaAmmount < launchedTorpedasAmmount) {
+		if (torpedaAmmount < lastTorpedaAmmount) {
 			launchedTorpedasCount++;
 			startTorpeda = true;
-			launchedTorpedasAmmount = torpedaAmmount;
+			lastTorpedaAmmount = torpedaAmmount;
 		}
 
 		LaunchGUITorpeda ();

@@ -27,7 +27,7 @@ public class PauseMenu : MonoBehaviour {
 	
 	public GameObject loadingImage;
 	
-	private string del = "noLevelName";
+	private string levelToLoad = "noLevelName";
 	
 	public GameObject MissionCompleteMenu;
 
@@ -117,10 +117,10 @@ public class PauseMenu : MonoBehaviour {
 								pauseMenuSprites.SetActive(false);			
 								if (!GameObject.Find("ConfirmMenu(Clone)")) 
 									Instantiate(confirmMenu, confirmMenu.transform.position, confirmMenu.transform.rotation); 
-								del = "MainMenu";
+								levelToLoad = "MainMenu";
 						}
 							
-						if (del != "noLevelName")
+						if (levelToLoad != "noLevelName")
 						{
 							confirmMenuSprites.SetActive(true);
 							
@@ -148,13 +148,13 @@ public class PauseMenu : MonoBehaviour {
 								}								
 								loadingImage.SetActive(true);
 								
-								Application.LoadLevel(del);
+								Application.LoadLevel(levelToLoad);
 							
 							}
 							if (hit.collider.gameObject.name == "NoButton") {
 							
 								buttonSound.GetComponent<AudioSource>().audio.Play();
-								del = "noLevelName";
+								levelToLoad = "noLevelName";
 								
 								confirmMenuSprites.SetActive(false);
 								Destroy(GameObject.Find("ConfirmMenu(Clone)"));

@@ -263,9 +263,9 @@ public class WorldMapControl : MonoBehaviour {
 	int GetMissionObstacles(int missionIndex)
 	{
 		int actualChar = 0;
-		string worldMapInfoString = PlayerPrefs.GetString("worldMapMissionObstacles");
+		string worldMapMissionObstaclesString = PlayerPrefs.GetString("worldMapMissionObstacles");
 		int currentValue = 0;
-		foreach( char character in worldMapInfoString.ToCharArray())
+		foreach( char character in worldMapMissionObstaclesString.ToCharArray())
 		{
 			
 			int selectedValue = int.Parse(character.ToString());
@@ -278,7 +278,7 @@ public class WorldMapControl : MonoBehaviour {
 				currentValue = selectedValue;
 			}
 			
-			if (actualChar == worldMapInfoString.ToCharArray().Length)
+			if (actualChar == worldMapMissionObstaclesString.ToCharArray().Length)
 			{
 				//not found - return 0
 				print("NOTHING FOUND, RETURNING 0");
@@ -297,8 +297,8 @@ public class WorldMapControl : MonoBehaviour {
 		int actualChar = 0;
 		int currentValue = 0 ;
 		
-		string worldMapInfoString = PlayerPrefs.GetString("worldMapMissionObstacles");
-		foreach( char character in worldMapInfoString.ToCharArray())
+		string worldMapMissionObstaclesString = PlayerPrefs.GetString("worldMapMissionObstacles");
+		foreach( char character in worldMapMissionObstaclesString.ToCharArray())
 		{
 
 			int selectedValue = int.Parse(character.ToString());
@@ -319,12 +319,12 @@ public class WorldMapControl : MonoBehaviour {
 
 				// Insert followed by Remove swaps exactly one character, which keeps the string
 				// length as long as r is a single digit.
-				worldMapInfoString = worldMapInfoString.Insert(actualChar,r.ToString());
+				worldMapMissionObstaclesString = worldMapMissionObstaclesString.Insert(actualChar,r.ToString());
 				//save
-				worldMapInfoString = worldMapInfoString.Remove(actualChar+1,1);
+				worldMapMissionObstaclesString = worldMapMissionObstaclesString.Remove(actualChar+1,1);
 
 
-				PlayerPrefs.SetString("worldMapMissionObstacles", worldMapInfoString.ToString());
+				PlayerPrefs.SetString("worldMapMissionObstacles", worldMapMissionObstaclesString.ToString());
 				
 				return;
 				
@@ -347,9 +347,9 @@ public class WorldMapControl : MonoBehaviour {
 	int GetMissionDaytime(int missionIndex)
 	{
 		int actualChar = 0;
-		string worldMapInfoString = PlayerPrefs.GetString("worldMapMissionDaytime");
+		string worldMapMissionDaytimeString = PlayerPrefs.GetString("worldMapMissionDaytime");
 		int currentValue = 0;
-		foreach( char character in worldMapInfoString.ToCharArray())
+		foreach( char character in worldMapMissionDaytimeString.ToCharArray())
 		{
 			
 			int selectedValue = int.Parse(character.ToString());
@@ -362,7 +362,7 @@ public class WorldMapControl : MonoBehaviour {
 				currentValue = selectedValue;
 			}
 			
-			if (actualChar == worldMapInfoString.ToCharArray().Length)
+			if (actualChar == worldMapMissionDaytimeString.ToCharArray().Length)
 			{
 				//not found - return 0
 				print("NOTHING FOUND, RETURNING 0");
@@ -379,8 +379,8 @@ public class WorldMapControl : MonoBehaviour {
 		int actualChar = 0;
 		int currentValue = 0 ;
 		
-		string worldMapInfoString = PlayerPrefs.GetString("worldMapMissionDaytime");
-		foreach( char character in worldMapInfoString.ToCharArray())
+		string worldMapMissionDaytimeString = PlayerPrefs.GetString("worldMapMissionDaytime");
+		foreach( char character in worldMapMissionDaytimeString.ToCharArray())
 		{
 			
 			int selectedValue = int.Parse(character.ToString());
@@ -403,13 +403,13 @@ public class WorldMapControl : MonoBehaviour {
 					r = 1;
 			}
 				
-				worldMapInfoString = worldMapInfoString.Insert(actualChar,r.ToString());
+				worldMapMissionDaytimeString = worldMapMissionDaytimeString.Insert(actualChar,r.ToString());
 				//save
-				worldMapInfoString = worldMapInfoString.Remove(actualChar+1,1);
+				worldMapMissionDaytimeString = worldMapMissionDaytimeString.Remove(actualChar+1,1);
 
 
 				
-				PlayerPrefs.SetString("worldMapMissionDaytime", worldMapInfoString.ToString());
+				PlayerPrefs.SetString("worldMapMissionDaytime", worldMapMissionDaytimeString.ToString());
 				
 				return;
 				
@@ -432,8 +432,8 @@ public class WorldMapControl : MonoBehaviour {
 		// marker. Slot indexes must therefore stay at 7 or below.
 		missionIndex++;
 
-		int actualChar = 0;
-		int currentValue = 0 ;
+		int freePositions = 0;
+		int actualChar = 0 ;
 		
 		bool posChecked = false;
 		
@@ -445,25 +445,25 @@ public class WorldMapControl : MonoBehaviour {
 				int selectedValue = int.Parse(character.ToString());
 			
 			// Marking the current location 9 keeps the search below from choosing it again.
-			// actualChar ends up as the number of free locations.
+			// freePositions ends up as the number of free locations.
 			if (selectedValue == missionIndex)
 			{
 				selectedValue = 9;
 				char[] copy = worldMapPositionsString.ToCharArray();
-				copy[currentValue] = char.Parse(selectedValue.ToString());
+				copy[actualChar] = char.Parse(selectedValue.ToString());
 				worldMapPositionsString = new string (copy);
 			}
 			
 			
 			if (selectedValue == 0)
-			{actualChar++;}
+			{freePositions++;}
 			
-			currentValue++;
+			actualChar++;
 		}
 		
 
 
-		currentValue = 0;
+		actualChar = 0;
 		//now, set the values of missions 
 		
 
@@ -483,33 +483,33 @@ public class WorldMapControl : MonoBehaviour {
 				
 				
 				
-				// Each free location is taken with chance 1 in 5, and actualChar counts down the
+				// Each free location is taken with chance 1 in 5, and freePositions counts down the
 				// free ones still ahead, so the last one is always taken. For example, 1234567800
 				// with slot 6 marks location 6, then writes 7 at location 8 with chance 1/5 and
 				// otherwise at location 9.
-				if (r == 4 || actualChar == 1)
+				if (r == 4 || freePositions == 1)
 				{
 					posChecked = true;	
-					worldMapPositionsString = worldMapPositionsString.Insert(currentValue,missionIndex.ToString());
+					worldMapPositionsString = worldMapPositionsString.Insert(actualChar,missionIndex.ToString());
 					//save
-					worldMapPositionsString = worldMapPositionsString.Remove(currentValue+1,1);
+					worldMapPositionsString = worldMapPositionsString.Remove(actualChar+1,1);
 		
 				}
 				
 				
 				
-				actualChar--;
+				freePositions--;
 				
 			}
 			
-			currentValue++;
+			actualChar++;
 		}
 
 
 		
 
 		//revert the mission that haven't got any position
-		currentValue = 0;
+		actualChar = 0;
 		// Turning the 9 back into 0 frees the old location. With no free location, the slot is
 		// left with none, and GetMissionPosition then falls back to 0.
 		foreach( char character in worldMapPositionsString.ToCharArray())
@@ -521,11 +521,11 @@ public class WorldMapControl : MonoBehaviour {
 			{
 				selectedValue = 0;
 				char[] copy = worldMapPositionsString.ToCharArray();
-				copy[currentValue] = char.Parse(selectedValue.ToString());
+				copy[actualChar] = char.Parse(selectedValue.ToString());
 				worldMapPositionsString = new string (copy);
 				}
 
-				currentValue++;
+				actualChar++;
 			}
 
 		PlayerPrefs.SetString("worldMapPositions", worldMapPositionsString.ToString());
@@ -544,9 +544,9 @@ public class WorldMapControl : MonoBehaviour {
 		missionIndex++;
 
 		int actualChar = 0;
-		string worldMapInfoString = PlayerPrefs.GetString("worldMapPositions");
+		string worldMapPositionsString = PlayerPrefs.GetString("worldMapPositions");
 		int currentValue = 0;
-		foreach( char character in worldMapInfoString.ToCharArray())
+		foreach( char character in worldMapPositionsString.ToCharArray())
 		{
 			
 			int selectedValue = int.Parse(character.ToString());
@@ -554,7 +554,7 @@ public class WorldMapControl : MonoBehaviour {
 			if (selectedValue == missionIndex)
 			{currentValue = actualChar;}
 			
-			if (actualChar == worldMapInfoString.ToCharArray().Length)
+			if (actualChar == worldMapPositionsString.ToCharArray().Length)
 			{
 				//not found - return 0
 				print("NOTHING FOUND, RETURNING 0");
@@ -569,13 +569,13 @@ public class WorldMapControl : MonoBehaviour {
 
 	/// <summary>
 	/// Walks worldMapInfo in pairs: setRankAvalible is 0 on a type digit and 1 on a rank digit, and
-	/// rankLookedFor is the slot index, which rises after each pair.
+	/// missionIndex is the slot index, which rises after each pair.
 	/// </summary>
 	void ManageWorldMapMissionsData ()
 	{
 	 	int actualChar = 0;
 		int setRankAvalible = 0;
-		int rankLookedFor = 0;
+		int missionIndex = 0;
 
 
 		string worldMapInfoString = PlayerPrefs.GetString("worldMapInfo");
@@ -592,11 +592,11 @@ public class WorldMapControl : MonoBehaviour {
 					{
 						//set mission position
 
-						SetMissionPosition(rankLookedFor); 
+						SetMissionPosition(missionIndex); 
 						//set daytime
-						SetMissionDaytime(rankLookedFor); 
+						SetMissionDaytime(missionIndex); 
 						//set obstacles
-						SetMissionObstacles(rankLookedFor); 
+						SetMissionObstacles(missionIndex); 
 						//rank
 
 						setMissionRankToCurrent = true;
@@ -647,7 +647,7 @@ public class WorldMapControl : MonoBehaviour {
 						if (setRankAvalible == 1)
 					{
 						setRankAvalible = 0;
-						rankLookedFor ++;
+						missionIndex ++;
 					}
 				else
 					{setRankAvalible ++;}
@@ -660,7 +660,7 @@ public class WorldMapControl : MonoBehaviour {
 
 				// Saving happens only on this exit, after slot playerRank. For example, rank 6
 				// with 1111223344550000 saves 1111223344552600 when sniper is drawn.
-				if (rankLookedFor > PlayerPrefs.GetInt("playerRank"))
+				if (missionIndex > PlayerPrefs.GetInt("playerRank"))
 						{PlayerPrefs.SetString("worldMapInfo", worldMapInfoString.ToString());
 							
 							return;}
@@ -680,7 +680,7 @@ public class WorldMapControl : MonoBehaviour {
 	
 		int actualChar = 0;
 		int setRankAvalible = 0;
-		int rankLookedFor = 0;
+		int missionIndex = 0;
 
 
 			string worldMapInfoString = PlayerPrefs.GetString("worldMapInfo");
@@ -693,11 +693,11 @@ public class WorldMapControl : MonoBehaviour {
 
 				
 				if (setRankAvalible == 0 &&
-					rankLookedFor <= PlayerPrefs.GetInt("playerRank")
+					missionIndex <= PlayerPrefs.GetInt("playerRank")
 					)
 				{
 					GameObject mission =  Instantiate (worldMission, 
-					                                   missionsLocations[GetMissionPosition(rankLookedFor)]+transform.position,
+					                                   missionsLocations[GetMissionPosition(missionIndex)]+transform.position,
 					                                   transform.rotation)as GameObject;
 					
 					char[] charRank = worldMapInfoString.ToCharArray();
@@ -707,7 +707,7 @@ public class WorldMapControl : MonoBehaviour {
 
 							
 							//add missionIndex
-							mission.GetComponent<GenericMissionControl>().missionIndex = rankLookedFor;
+							mission.GetComponent<GenericMissionControl>().missionIndex = missionIndex;
 					
 					
 					//and make a child of it
@@ -736,23 +736,23 @@ public class WorldMapControl : MonoBehaviour {
 					{mission.GetComponent<GenericMissionControl>().missionType = GenericMissionControl.MissionType.pirate;}
 
 					//add daytime
-						if (GetMissionDaytime(rankLookedFor) == 1)
+						if (GetMissionDaytime(missionIndex) == 1)
 					{mission.GetComponent<GenericMissionControl>().isNight = false;}
-						if (GetMissionDaytime(rankLookedFor) == 0)
+						if (GetMissionDaytime(missionIndex) == 0)
 					{mission.GetComponent<GenericMissionControl>().isNight = true;}
 					
 					
 					// Obstacle digits outside 0 to 2 leave the prefab's mine and iceberg flags
 					// untouched.
-					if (GetMissionObstacles(rankLookedFor) == 0)
+					if (GetMissionObstacles(missionIndex) == 0)
 					{mission.GetComponent<GenericMissionControl>().hasMines = false;
 						mission.GetComponent<GenericMissionControl>().hasIcebergs = false;}
 					
-					if (GetMissionObstacles(rankLookedFor) == 1)
+					if (GetMissionObstacles(missionIndex) == 1)
 					{mission.GetComponent<GenericMissionControl>().hasMines = true;
 						mission.GetComponent<GenericMissionControl>().hasIcebergs = false;}
 					
-					if (GetMissionObstacles(rankLookedFor) == 2)
+					if (GetMissionObstacles(missionIndex) == 2)
 					{mission.GetComponent<GenericMissionControl>().hasMines = false;
 						mission.GetComponent<GenericMissionControl>().hasIcebergs = true;}
 
@@ -761,7 +761,7 @@ public class WorldMapControl : MonoBehaviour {
 
 					if (setRankAvalible == 1)
 				{setRankAvalible = 0;
-					rankLookedFor ++;}
+					missionIndex ++;}
 				else
 				{setRankAvalible ++;}
 

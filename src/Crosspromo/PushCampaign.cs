@@ -29,11 +29,11 @@ namespace Crosspromo
         /// </summary>
         void markAsShowed()
         {
-            int ShowCount = PlayerPrefs.GetInt(ShowCountPrefix + PushCampaignId);
-            ShowCount++;
-            PlayerPrefs.SetInt(ShowCountPrefix + PushCampaignId, ShowCount);
+            int StoredShowCount = PlayerPrefs.GetInt(ShowCountPrefix + PushCampaignId);
+            StoredShowCount++;
+            PlayerPrefs.SetInt(ShowCountPrefix + PushCampaignId, StoredShowCount);
             PlayerPrefs.SetString(ShowTimePrefix + PushCampaignId, DateTime.Now.ToString(CultureInfo.InvariantCulture));
-            Debug.Log("Сохраняю что кампания " + AppName + " была показана " + ShowCount + " раз");
+            Debug.Log("Сохраняю что кампания " + AppName + " была показана " + StoredShowCount + " раз");
         }
 
         public Boolean isPassibleToShow()

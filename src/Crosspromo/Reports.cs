@@ -44,7 +44,7 @@ namespace Crosspromo
 
         public static void ReportCrossLnikTransition(string TargetBundleName)
         {
-            string PushReportUrl = Main.ServerURL + 
+            string ReportUrl = Main.ServerURL + 
                 "ReportReceiver.php?platform=" + 
                 Main.platform +
                 "&language=" + 
@@ -56,14 +56,14 @@ namespace Crosspromo
                 "&TargetBundleName="+ 
                 TargetBundleName;
 
-            Debugger.Log("Cross Link Transition Report URL:" + PushReportUrl);
+            Debugger.Log("Cross Link Transition Report URL:" + ReportUrl);
 
-            new WWW(PushReportUrl);
+            new WWW(ReportUrl);
         }
 
         public static void ReportBannerTransition(string TargetBundleName)
         {
-            string PushReportUrl = Main.ServerURL + 
+            string ReportUrl = Main.ServerURL + 
                 "ReportReceiver.php?platform=" + 
                 Main.platform +
                 "&language=" + 
@@ -75,14 +75,14 @@ namespace Crosspromo
                 "&TargetBundleName=" + 
                 TargetBundleName;
 
-            Debugger.Log("Banner Transition Report URL:" + PushReportUrl);
+            Debugger.Log("Banner Transition Report URL:" + ReportUrl);
 
-            new WWW(PushReportUrl);
+            new WWW(ReportUrl);
         }
 
         public static void ReportApplicationStarted()
         {
-            string PushReportUrl = Main.ServerURL + 
+            string ReportUrl = Main.ServerURL + 
                 "ReportReceiver.php?platform=" + 
                 Main.platform +
                 "&language=" + 
@@ -92,15 +92,15 @@ namespace Crosspromo
                 "&ReportType="+ 
                 ReportType.AppStart;
 
-            Debugger.Log("Application Start Report URL:" + PushReportUrl);
+            Debugger.Log("Application Start Report URL:" + ReportUrl);
 
-            new WWW(PushReportUrl);
+            new WWW(ReportUrl);
 		
 			AndroidJavaClass RefReceiverClass = new AndroidJavaClass("com.selretor.refreceiver.Refreceiver");
 			string ReferralLink = RefReceiverClass.CallStatic<string>("GetReferralLink");
             
 			if (ReferralLink != string.Empty) {
-				PushReportUrl = Main.ServerURL + 
+				ReportUrl = Main.ServerURL + 
 					"ReportReceiver.php?platform=" + 
 					Main.platform +
 					"&language=" + 
@@ -112,9 +112,9 @@ namespace Crosspromo
 		            "&RefLink=" + 
 					System.Uri.EscapeUriString(ReferralLink);
 
-				Debugger.Log("Application Start Report URL:" + PushReportUrl);
+				Debugger.Log("Application Start Report URL:" + ReportUrl);
 
-				new WWW(PushReportUrl);
+				new WWW(ReportUrl);
 			}
 		}
     }
