@@ -568,13 +568,13 @@ public class WorldMapControl : MonoBehaviour {
 
 
 	/// <summary>
-	/// Walks worldMapInfo in pairs: setRankAvalible is 0 on a type digit and 1 on a rank digit, and
+	/// Walks worldMapInfo in pairs: setRankAvailable is 0 on a type digit and 1 on a rank digit, and
 	/// missionIndex is the slot index, which rises after each pair.
 	/// </summary>
 	void ManageWorldMapMissionsData ()
 	{
 	 	int actualChar = 0;
-		int setRankAvalible = 0;
+		int setRankAvailable = 0;
 		int missionIndex = 0;
 
 
@@ -588,7 +588,7 @@ public class WorldMapControl : MonoBehaviour {
 					// An empty slot first gets a new location, daytime and obstacles, then a
 					// random unlocked type, and the following rank digit is overwritten with the
 					// player's rank.
-					if (setRankAvalible == 0 && selectedValue == 0)
+					if (setRankAvailable == 0 && selectedValue == 0)
 					{
 						//set mission position
 
@@ -632,7 +632,7 @@ public class WorldMapControl : MonoBehaviour {
 		
 					}
 
-						if (setRankAvalible == 1)
+						if (setRankAvailable == 1)
 					{
 						if (setMissionRankToCurrent == true)
 						{
@@ -644,13 +644,13 @@ public class WorldMapControl : MonoBehaviour {
 						}
 						
 					}
-						if (setRankAvalible == 1)
+						if (setRankAvailable == 1)
 					{
-						setRankAvalible = 0;
+						setRankAvailable = 0;
 						missionIndex ++;
 					}
 				else
-					{setRankAvalible ++;}
+					{setRankAvailable ++;}
 				
 				
 
@@ -679,7 +679,7 @@ public class WorldMapControl : MonoBehaviour {
 	{
 	
 		int actualChar = 0;
-		int setRankAvalible = 0;
+		int setRankAvailable = 0;
 		int missionIndex = 0;
 
 
@@ -692,7 +692,7 @@ public class WorldMapControl : MonoBehaviour {
 				
 
 				
-				if (setRankAvalible == 0 &&
+				if (setRankAvailable == 0 &&
 					missionIndex <= PlayerPrefs.GetInt("playerRank")
 					)
 				{
@@ -759,11 +759,11 @@ public class WorldMapControl : MonoBehaviour {
 				}
 
 
-					if (setRankAvalible == 1)
-				{setRankAvalible = 0;
+					if (setRankAvailable == 1)
+				{setRankAvailable = 0;
 					missionIndex ++;}
 				else
-				{setRankAvalible ++;}
+				{setRankAvailable ++;}
 
 
 

@@ -167,7 +167,7 @@ public class CrosspromoTests : IDisposable
 		AndroidJavaClass.answers.Clear();
 		Reports.ReportPushMessageShowed("7");
 		Reports.ReportPushMessageTransition("8");
-		Reports.ReportCrossLnikTransition("com.a");
+		Reports.ReportCrossLinkTransition("com.a");
 		Reports.ReportBannerTransition("com.b");
 		Reports.ReportApplicationStarted();
 		AndroidJavaClass.answers["com.selretor.refreceiver.Refreceiver.GetReferralLink"] = "ref link";

@@ -66,7 +66,7 @@ public class RulesTests
 		if (daysAgo >= 0) PlayerPrefs.SetString("ShowTime7", time);
 		PushCampaign p = new PushCampaign { PushCampaignId = "7", AppName = "A", ShowCount = 3 };
 
-		Assert.Equal(shown, p.isPassibleToShow());
+		Assert.Equal(shown, p.isPossibleToShow());
 		Assert.Equal(shown ? count + 1 : count, PlayerPrefs.GetInt("Count7"));
 		if (shown) Assert.InRange((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("ShowTime7"))).TotalSeconds, 0, 5);
 		else Assert.Equal(time, PlayerPrefs.GetString("ShowTime7"));

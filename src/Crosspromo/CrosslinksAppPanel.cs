@@ -69,7 +69,7 @@ namespace Crosspromo
 
         public void OpenLink() {
             // The report identifies the app by its bundle name, not by the URL.
-            Reports.ReportCrossLnikTransition(BundleName);
+            Reports.ReportCrossLinkTransition(BundleName);
             Application.OpenURL(ButtonURL);
         }
     }

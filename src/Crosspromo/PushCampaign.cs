@@ -1,6 +1,6 @@
 /*
  * Holds one promotional campaign and decides whether it may be shown now, using PlayerPrefs keys
- * made of a prefix plus PushCampaignId. isPassibleToShow compares the stored show count with the
+ * made of a prefix plus PushCampaignId. isPossibleToShow compares the stored show count with the
  * ShowCount limit and checks the time since the last show. When both checks pass, it records the
  * show at once, so calling it counts as a show.
  */
@@ -36,17 +36,17 @@ namespace Crosspromo
             Debug.Log("Сохраняю что кампания " + AppName + " была показана " + StoredShowCount + " раз");
         }
 
-        public Boolean isPassibleToShow()
+        public Boolean isPossibleToShow()
         {
-            Boolean IsPassible = false;
+            Boolean IsPossible = false;
             // The non-short-circuit & runs IsTimeToShow even when the count limit is already
             // reached. Example: limit 3, stored 2, last shown 3 days ago gives true and stores 3.
             if (PlayerPrefs.GetInt(ShowCountPrefix + PushCampaignId, 0) < ShowCount & IsTimeToShow())
             {
-                IsPassible = true;
+                IsPossible = true;
                 markAsShowed();
             }
-            return IsPassible;
+            return IsPossible;
         }
 
         Boolean IsTimeToShow()

@@ -35,9 +35,9 @@ namespace Crosspromo
 
             foreach (PushCampaign pushCampaign in CurrentPushCampaigns)
             {
-                // isPassibleToShow records the show when it returns true, so stopping at the first
+                // isPossibleToShow records the show when it returns true, so stopping at the first
                 // match leaves the counts and times of later campaigns untouched.
-                if (pushCampaign.isPassibleToShow())
+                if (pushCampaign.isPossibleToShow())
                 {
                     pushPanel.SetActive(true);
 

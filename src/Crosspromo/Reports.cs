@@ -42,7 +42,7 @@ namespace Crosspromo
             new WWW(PushReportUrl);
         }
 
-        public static void ReportCrossLnikTransition(string TargetBundleName)
+        public static void ReportCrossLinkTransition(string TargetBundleName)
         {
             string ReportUrl = Main.ServerURL + 
                 "ReportReceiver.php?platform=" + 

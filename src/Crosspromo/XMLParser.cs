@@ -15,16 +15,16 @@ namespace Crosspromo
             {
                 foreach (XmlNode x in PushCampaignXML.ChildNodes[1])
                 {
-                    PushCampaign PushCampaignElemnt = new PushCampaign();
-                    PushCampaignElemnt.AppName = x["AppName"].InnerText;
-                    PushCampaignElemnt.ButtonText = x["ButtonText"].InnerText;
-                    PushCampaignElemnt.ButtonURL = x["ButtonURL"].InnerText;
-                    PushCampaignElemnt.ImageURL = x["ImageURL"].InnerText;
-                    PushCampaignElemnt.PromoText = x["PromoText"].InnerText;
-                    PushCampaignElemnt.PushCampaignId = x["Id"].InnerText;
-                    PushCampaignElemnt.ShowCount = int.Parse(x["ShowCount"].InnerText);
+                    PushCampaign PushCampaignElement = new PushCampaign();
+                    PushCampaignElement.AppName = x["AppName"].InnerText;
+                    PushCampaignElement.ButtonText = x["ButtonText"].InnerText;
+                    PushCampaignElement.ButtonURL = x["ButtonURL"].InnerText;
+                    PushCampaignElement.ImageURL = x["ImageURL"].InnerText;
+                    PushCampaignElement.PromoText = x["PromoText"].InnerText;
+                    PushCampaignElement.PushCampaignId = x["Id"].InnerText;
+                    PushCampaignElement.ShowCount = int.Parse(x["ShowCount"].InnerText);
 
-                    ParsedPushCampaignList.Add(PushCampaignElemnt);
+                    ParsedPushCampaignList.Add(PushCampaignElement);
                 }
             }
             catch (XmlException Exc)
@@ -44,15 +44,15 @@ namespace Crosspromo
             {
                 foreach (XmlNode x in CrossLinksXML.ChildNodes[1])
                 {
-                    CrossLink CrossLinkElemnt = new CrossLink();
-                    CrossLinkElemnt.AppName = x["AppName"].InnerText;
-                    CrossLinkElemnt.BundleName = x["BundleName"].InnerText;
-                    CrossLinkElemnt.ButtonText = x["ButtonText"].InnerText;
-                    CrossLinkElemnt.ButtonURL = x["ButtonURL"].InnerText;
-                    CrossLinkElemnt.ImageURL = x["ImageURL"].InnerText;
-                    CrossLinkElemnt.PromoText = x["PromoText"].InnerText;
+                    CrossLink CrossLinkElement = new CrossLink();
+                    CrossLinkElement.AppName = x["AppName"].InnerText;
+                    CrossLinkElement.BundleName = x["BundleName"].InnerText;
+                    CrossLinkElement.ButtonText = x["ButtonText"].InnerText;
+                    CrossLinkElement.ButtonURL = x["ButtonURL"].InnerText;
+                    CrossLinkElement.ImageURL = x["ImageURL"].InnerText;
+                    CrossLinkElement.PromoText = x["PromoText"].InnerText;
 
-                    ParsedCrossLinks.Add(CrossLinkElemnt);
+                    ParsedCrossLinks.Add(CrossLinkElement);
                 }
             }
             catch (XmlException Exc)
