@@ -26,22 +26,20 @@ public class ClassicMenu : MonoBehaviour {
 		classicGameButtonText.text = Syladex.Localization.GetString("classicGameButtonText");
 
 		//Авторюхтер потому что тупой и не умеет делать перенос слов
-		char temp2;
-		foreach (char temp in missionDescription)
+		foreach (char c in missionDescription)
 		{
-			temp2 = temp;
-			tempString += temp2;	
+			tempString += c;	
 			count++;
 			lineLength++;
 			wordLength++;
 			//Если текущий символ пробел или табуляция
-			if (char.IsWhiteSpace(temp2) & (temp2.Equals('\n') == false))
+			if (char.IsWhiteSpace(c) & (c.Equals('\n') == false))
 			{
 				whitespacePosition = tempString.Length;
 				wordLength = 0;
 			}
 
-			if (temp2.Equals('\n'))
+			if (c.Equals('\n'))
 			{
 				lineLength = 0;
 			}

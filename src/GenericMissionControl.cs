@@ -75,7 +75,7 @@ public class GenericMissionControl : MonoBehaviour {
 		
 		/* COMBAT MISSION */
 		if (missionType == MissionType.combat) {
-			crossLevelControl.GetComponent<CrossLevelControl>().missionType = global::CrossLevelControl.MissionType.combat;
+			crossLevelControl.GetComponent<CrossLevelControl>().missionType = CrossLevelControl.MissionType.combat;
 			// Both use integer division. With playerRank 5, shipsToDestroy = 10 + 5/2 = 12 and
 			// torpedaAmmount = 12 + 6/2 = 15. Any rank of 1 or more leaves at least one spare
 			// torpedo.
@@ -90,7 +90,7 @@ public class GenericMissionControl : MonoBehaviour {
 		
 		/* SNIPER MISSION */
 		if (missionType == MissionType.sniper) {
-			crossLevelControl.GetComponent<CrossLevelControl>().missionType = global::CrossLevelControl.MissionType.sniper;
+			crossLevelControl.GetComponent<CrossLevelControl>().missionType = CrossLevelControl.MissionType.sniper;
 			// Sniper ignores rank: one target and exactly one torpedo.
 			shipsToDestroy = 1;
 			torpedaAmmount = 1;
@@ -103,7 +103,7 @@ public class GenericMissionControl : MonoBehaviour {
 		
 		/* CONVOY MISSION */
 		if (missionType == MissionType.convoy) {
-			crossLevelControl.GetComponent<CrossLevelControl>().missionType = global::CrossLevelControl.MissionType.convoy;
+			crossLevelControl.GetComponent<CrossLevelControl>().missionType = CrossLevelControl.MissionType.convoy;
 			// The target count steps with the saved rank: 1–2 gives 1, 3–4 gives 2, 5–6 gives 3
 			// and 7 gives 4. A missing key reads as 0 and falls in the first band. A rank above 7
 			// matches no band and keeps the current shipsToDestroy.
@@ -132,7 +132,7 @@ public class GenericMissionControl : MonoBehaviour {
 		
 		/* PROTECT MISSION */
 		if (missionType == MissionType.protect) {
-			crossLevelControl.GetComponent<CrossLevelControl>().missionType = global::CrossLevelControl.MissionType.protect;
+			crossLevelControl.GetComponent<CrossLevelControl>().missionType = CrossLevelControl.MissionType.protect;
 			// Only ranks 4 to 7 set the count, which equals the rank; any other saved rank keeps
 			// the current shipsToDestroy.
 			if (PlayerPrefs.GetInt("playerRank") == 4) {
@@ -157,7 +157,7 @@ public class GenericMissionControl : MonoBehaviour {
 		
 		/* PIRATE MISSION */
 		if (missionType == MissionType.pirate) {
-			crossLevelControl.GetComponent<CrossLevelControl>().missionType = global::CrossLevelControl.MissionType.pirate;
+			crossLevelControl.GetComponent<CrossLevelControl>().missionType = CrossLevelControl.MissionType.pirate;
 			// Ranks 5 to 7 give rank minus one targets (5 → 4, 7 → 6); other ranks keep the
 			// current value.
 			if (PlayerPrefs.GetInt("playerRank") == 5) {
@@ -282,7 +282,7 @@ public class GenericMissionControl : MonoBehaviour {
 			// and the count restarts at 0.
 			if (lineLength == 17) {
 				if (whitespacePosition != tempString.Length && wordLength < lineLength) {
-					tempString = (tempString.Insert(whitespacePosition, "\n"));
+					tempString = tempString.Insert(whitespacePosition, "\n");
 					lineLength = wordLength;
 				} else {
 					tempString += "\n";

@@ -56,7 +56,7 @@ public class IcebergControl : MonoBehaviour {
 			transform.Translate(Vector3.up * Time.deltaTime / speed);
 		}
 		// Sideways drift is a fixed 0.05 units per second in the current direction.
-		transform.Translate((float)direction * Vector3.right * Time.deltaTime / 20);
+		transform.Translate(direction * Vector3.right * Time.deltaTime / 20);
 		
 		SetDirection();
 	}

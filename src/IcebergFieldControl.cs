@@ -17,7 +17,7 @@ public class IcebergFieldControl : MonoBehaviour {
 			if (i == 0) {
 				// Spawn x stays inside ±1, so SetDirection keeps these directions until the
 				// iceberg reaches an edge.
-				curIceberg.GetComponent<IcebergControl>().direction = 1 * -1;
+				curIceberg.GetComponent<IcebergControl>().direction = -1;
 			}
 			if (i == 1) {
 				curIceberg.GetComponent<IcebergControl>().direction = 1;

@@ -20,11 +20,7 @@ public class ImagePreview : MonoBehaviour {
 	/// </summary>
 	public string DetectLanguage()
 	{
-		string result;
-
-		result = Application.systemLanguage.ToString();
-
-		return result;
+		return Application.systemLanguage.ToString();
 	}
 	// Use this for initialization
 	void Start () {

@@ -139,7 +139,7 @@ public class MainMenu : MonoBehaviour {
 				if (hit.collider.gameObject.name == "StartClassicGameButton") { // Запускает миссию
 					// Classic uses fixed settings: 10 medium ships, 10 torpedoes, daytime and no
 					// obstacles. It leaves environment and missionDescription as they were.
-					crossLevelControl.GetComponent<CrossLevelControl>().missionType = global::CrossLevelControl.MissionType.classic;
+					crossLevelControl.GetComponent<CrossLevelControl>().missionType = CrossLevelControl.MissionType.classic;
 					crossLevelControl.GetComponent<CrossLevelControl>().shipsToDestroy = 10;
 					crossLevelControl.GetComponent<CrossLevelControl>().torpedaAmmount = 10;
 					crossLevelControl.GetComponent<CrossLevelControl>().allowLight = false;

@@ -53,7 +53,7 @@ public class MissionGUIControl : MonoBehaviour {
 				platformHealthText.guiText.text = storedPlatformHealth.ToString ();	
 			}
 			else
-				platformHealthText.guiText.text = 0.ToString ();
+				platformHealthText.guiText.text = "0";
 		}
 
 		if (torpedaAmmount < lastTorpedaAmmount) {

@@ -55,7 +55,7 @@ public class PauseMenu : MonoBehaviour {
 	
 	private void PauseControl () {
 				
-		buttonSound.GetComponent<AudioSource>().audio.Play();
+		buttonSound.Play();
 			
 		if (Time.timeScale != 0)
 		{
@@ -102,7 +102,7 @@ public class PauseMenu : MonoBehaviour {
 						if (hit.collider.gameObject.name == "PauseButton") 
 							PauseControl ();			
 						if (hit.collider.gameObject.name == "RestartButton") {
-								buttonSound.GetComponent<AudioSource>().audio.Play();
+								buttonSound.Play();
 								pauseButton.SetActive (false);
 								pauseMenu.SetActive(false);
 								pauseMenuSprites.SetActive(false);
@@ -110,7 +110,7 @@ public class PauseMenu : MonoBehaviour {
 								Application.LoadLevel("Mission");
 						}
 						if (hit.collider.gameObject.name == "ExitButton"){
-								buttonSound.GetComponent<AudioSource>().audio.Play();
+								buttonSound.Play();
 							
 								pauseButton.SetActive (false);
 								pauseMenu.SetActive(false);
@@ -126,7 +126,7 @@ public class PauseMenu : MonoBehaviour {
 							
 							if (hit.collider.gameObject.name == "YesButton") {
 							
-								buttonSound.GetComponent<AudioSource>().audio.Play();
+								buttonSound.Play();
 								Time.timeScale = 1;
 								
 								pauseButton.SetActive (false);
@@ -153,7 +153,7 @@ public class PauseMenu : MonoBehaviour {
 							}
 							if (hit.collider.gameObject.name == "NoButton") {
 							
-								buttonSound.GetComponent<AudioSource>().audio.Play();
+								buttonSound.Play();
 								levelToLoad = "noLevelName";
 								
 								confirmMenuSprites.SetActive(false);

@@ -94,7 +94,7 @@ public class RankUp : MonoBehaviour {
 	
 		foreach (char c in missionDescription) 
 		{
-			tempString += (char)c;
+			tempString += c;
 			count++;
 			lineLength++;
 			wordLength++;

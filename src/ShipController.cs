@@ -121,21 +121,21 @@ public class ShipController : MonoBehaviour {
 	
 	private void SpawnAtSide() {
 		
-		int randomSide = Mathf.Abs(Random.Range(0, 2));
+		int randomSide = Random.Range(0, 2);
 		if (currentMission == MissionType.convoy)
 			randomSide = 0;
 		
 		Vector3 temp = transform.position;
 		
 		if (randomSide == 0){
-				temp.x = -(1.9f);
+				temp.x = -1.9f;
 				direction = Vector3.right;
 				if (!lookRight) 
 					DoFlip();
 				}
 		
 		if (randomSide == 1){
-				temp.x = (1.9f);
+				temp.x = 1.9f;
 				direction = Vector3.right * -(1);
 				 if (lookRight) 
 					DoFlip();
@@ -201,11 +201,11 @@ public class ShipController : MonoBehaviour {
 			
 			if (collision.gameObject.name == "FireZone" && currentMission == MissionType.protect){
 				
-				if (transform.position.x >= (0.9) && !lookRight) {
+				if (transform.position.x >= 0.9 && !lookRight) {
 					modifier = 0;
 					fireSalvo = true;
 				}
-				if (transform.position.x <= (-0.9) && lookRight){ 
+				if (transform.position.x <= -0.9 && lookRight){ 
 					modifier = -150;
 					fireSalvo = true;
 				}

@@ -67,7 +67,7 @@ public class TorpedaStart : MonoBehaviour {
 		
 		
 	
-	GameObject torpedo = (GameObject)Instantiate(Torpeda, TorpedaGun.position, TorpedaGun.rotation);
+	Instantiate(Torpeda, TorpedaGun.position, TorpedaGun.rotation);
 	
 	
 	}

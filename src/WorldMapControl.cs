@@ -295,7 +295,6 @@ public class WorldMapControl : MonoBehaviour {
 		// Ranks up to 4 always get 0, and rank 5 draws 0 or 1 because Range's integer upper bound
 		// is exclusive. Rank 6 and up draw 0, 1 or 2, and that second draw replaces the first.
 		int actualChar = 0;
-		int currentValue = 0 ;
 		
 		string worldMapMissionObstaclesString = PlayerPrefs.GetString("worldMapMissionObstacles");
 		foreach( char character in worldMapMissionObstaclesString.ToCharArray())
@@ -324,7 +323,7 @@ public class WorldMapControl : MonoBehaviour {
 				worldMapMissionObstaclesString = worldMapMissionObstaclesString.Remove(actualChar+1,1);
 
 
-				PlayerPrefs.SetString("worldMapMissionObstacles", worldMapMissionObstaclesString.ToString());
+				PlayerPrefs.SetString("worldMapMissionObstacles", worldMapMissionObstaclesString);
 				
 				return;
 				
@@ -377,7 +376,6 @@ public class WorldMapControl : MonoBehaviour {
 	void SetMissionDaytime(int missionIndex)
 	{
 		int actualChar = 0;
-		int currentValue = 0 ;
 		
 		string worldMapMissionDaytimeString = PlayerPrefs.GetString("worldMapMissionDaytime");
 		foreach( char character in worldMapMissionDaytimeString.ToCharArray())
@@ -409,7 +407,7 @@ public class WorldMapControl : MonoBehaviour {
 
 
 				
-				PlayerPrefs.SetString("worldMapMissionDaytime", worldMapMissionDaytimeString.ToString());
+				PlayerPrefs.SetString("worldMapMissionDaytime", worldMapMissionDaytimeString);
 				
 				return;
 				
@@ -528,7 +526,7 @@ public class WorldMapControl : MonoBehaviour {
 				actualChar++;
 			}
 
-		PlayerPrefs.SetString("worldMapPositions", worldMapPositionsString.ToString());
+		PlayerPrefs.SetString("worldMapPositions", worldMapPositionsString);
 
 
 
@@ -661,7 +659,7 @@ public class WorldMapControl : MonoBehaviour {
 				// Saving happens only on this exit, after slot playerRank. For example, rank 6
 				// with 1111223344550000 saves 1111223344552600 when sniper is drawn.
 				if (missionIndex > PlayerPrefs.GetInt("playerRank"))
-						{PlayerPrefs.SetString("worldMapInfo", worldMapInfoString.ToString());
+						{PlayerPrefs.SetString("worldMapInfo", worldMapInfoString);
 							
 							return;}
 
@@ -700,10 +698,9 @@ public class WorldMapControl : MonoBehaviour {
 					                                   missionsLocations[GetMissionPosition(missionIndex)]+transform.position,
 					                                   transform.rotation)as GameObject;
 					
-					char[] charRank = worldMapInfoString.ToCharArray();
 					
 					
-					mission.GetComponent<GenericMissionControl>().playerRank = int.Parse( charRank[actualChar+1].ToString());
+					mission.GetComponent<GenericMissionControl>().playerRank = int.Parse( worldMapInfoString[actualChar+1].ToString());
 
 							
 							//add missionIndex
@@ -789,7 +786,7 @@ public class WorldMapControl : MonoBehaviour {
 				{
 					pulseRateCurrent = pulseRateMax;
 					Vector3 pos = Camera.main.ScreenToWorldPoint (new Vector3 (0,Screen.height, 9.8f));
-					GameObject newPulse =  Instantiate(pulse, pos, pulse.transform.rotation)as GameObject;
+					Instantiate(pulse, pos, pulse.transform.rotation);
 				}
 		}
 	

@@ -68,8 +68,7 @@ namespace Crosspromo
                 // Acts only from Idle; the animator stays paused for 10 seconds until SetSpeed1
                 // sets its speed back to 1.
                 this.gameObject.GetComponent<Animator>().speed = 0;
-                IEnumerator myCoroutine = SetSpeed1();
-                StartCoroutine(myCoroutine);
+                StartCoroutine(SetSpeed1());
             }
                 
         }

@@ -55,11 +55,10 @@ namespace Crosspromo
             // On error the icon keeps whatever sprite and colour it already had.
             if (IconFile.error == null)
             {
-                Sprite sprite = new Sprite();
                 Texture2D texture = IconFile.texture;
                 // The rect covers the full texture with a bottom-left pivot, and white at full
                 // alpha shows the image untinted.
-                sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0, 0));
+                Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0, 0));
 
                 AppIcon.GetComponent<Image>().color = new Color32(255,255,255,255);
                 AppIcon.GetComponent<Image>().sprite = sprite;

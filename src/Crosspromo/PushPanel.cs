@@ -53,10 +53,9 @@ namespace Crosspromo
 
             if (IconFile.error == null)
             {
-                Sprite sprite = new Sprite();
                 Texture2D texture = IconFile.texture;
 
-                sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
 
                 AppIcon.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
                 AppIcon.GetComponent<Image>().sprite = sprite;
