@@ -24,11 +24,11 @@ public class MasterLightControl : MonoBehaviour {
 			if (GameObject.Find("Torpeda(Clone)") == null) {
 				if (isNight) {
 					light.intensity = 0.11f;
-					light.color = new Color(1f, 1f, 1f, 1f);
+					light.color = Color.white;
 				}
 				else {
 					light.intensity = 0.55f;
-					light.color = new Color(1f, 1f, 1f, 1f);
+					light.color = Color.white;
 				}
 			}
 			else {
@@ -38,7 +38,7 @@ public class MasterLightControl : MonoBehaviour {
 					}
 					else {
 						light.intensity = 0.11f;
-						light.color = new Color(1f, 1f, 1f, 1f);
+						light.color = Color.white;
 					}
 			}
 		}

@@ -16,7 +16,7 @@ public class MineControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (transform.localPosition.y >= -1.0f) {
-			waveDirection = Vector3.up * -1;
+			waveDirection = Vector3.down;
 		}
 		if (transform.localPosition.y <= -1.1f) {
 			waveDirection = Vector3.up;

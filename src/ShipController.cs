@@ -136,7 +136,7 @@ public class ShipController : MonoBehaviour {
 		
 		if (randomSide == 1){
 				temp.x = 1.9f;
-				direction = Vector3.right * -(1);
+				direction = Vector3.left;
 				 if (lookRight) 
 					DoFlip();
 		}

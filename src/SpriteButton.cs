@@ -8,7 +8,7 @@ public class SpriteButton : MonoBehaviour {
 
 	public GameObject defaultSprite;
 
-	public Vector3 offset = new Vector3(0, 0, 0);
+	public Vector3 offset = Vector3.zero;
 
 	// Use this for initialization
 	void Start () {

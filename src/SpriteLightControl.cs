@@ -33,12 +33,12 @@ public class SpriteLightControl : MonoBehaviour {
 				if (masterLight.light.intensity < 0.55f)
 				{
 					this.gameObject.GetComponent<Light>().intensity = 1f;
-					this.gameObject.GetComponent<Light>().color = new Color(1f,1f,1f);  
+					this.gameObject.GetComponent<Light>().color = Color.white;  
 				}
 			
 				else
 				{
-				this.gameObject.GetComponent<Light>().color = new Color(1f,1f,1f);
+				this.gameObject.GetComponent<Light>().color = Color.white;
 				this.gameObject.GetComponent<Light>().intensity = masterLight.light.intensity * 4.1f;
 				}
 			}	

@@ -40,7 +40,7 @@ namespace Crosspromo
                 Texture2D texture = IconFile.texture;
                 // The sprite covers the whole texture with its pivot at the bottom-left corner,
                 // and the colour is set to opaque white so the picture shows untinted.
-                Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0, 0));
+                Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero);
                 this.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
                 this.GetComponent<Image>().sprite = sprite;
             }

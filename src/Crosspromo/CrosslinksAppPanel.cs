@@ -58,7 +58,7 @@ namespace Crosspromo
                 Texture2D texture = IconFile.texture;
                 // The rect covers the full texture with a bottom-left pivot, and white at full
                 // alpha shows the image untinted.
-                Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0, 0));
+                Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero);
 
                 AppIcon.GetComponent<Image>().color = new Color32(255,255,255,255);
                 AppIcon.GetComponent<Image>().sprite = sprite;
