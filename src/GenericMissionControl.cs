@@ -260,10 +260,10 @@ public class GenericMissionControl : MonoBehaviour {
 	/// current word, and whitespacePosition holds the index just after the last space. A newline in
 	/// the input restarts the line count.
 	/// </summary>
-	void FormatMissionName(string missionDescription) {
+	void FormatMissionName(string missionName) {
 		char symbol;
-		for (int i=0; i<missionDescription.Length; i++) {
-			symbol = missionDescription[i];
+		for (int i=0; i<missionName.Length; i++) {
+			symbol = missionName[i];
 			tempString += symbol;
 			count += 1;
 			lineLength += 1;

@@ -6,7 +6,7 @@ public class InstructionText : MonoBehaviour {
 	public GUIText instructionText;
 	
 	private string tempString;
-	private string missionDescription;
+	private string instruction;
 	private int count;
 	private int lineLength;
 	private int whitespacePosition;
@@ -15,8 +15,8 @@ public class InstructionText : MonoBehaviour {
 	void Start () 
 	{
 		titleText.text = Syladex.Localization.GetString("InstructionTitle");
-		missionDescription = Syladex.Localization.GetString("Instruction");
-		foreach (char c in missionDescription) 
+		instruction = Syladex.Localization.GetString("Instruction");
+		foreach (char c in instruction) 
 			{	
 				tempString += c;
 				count++;

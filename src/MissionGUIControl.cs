@@ -123,25 +123,25 @@ public class MissionGUIControl : MonoBehaviour {
 		if (torpedaAmmount > 20) {
 			torpedasArray = new GameObject[1];
 			
-			GameObject temp = Instantiate (guiTorpeda, offset, guiTorpeda.transform.rotation) as GameObject;
+			GameObject newGuiTorpeda = Instantiate (guiTorpeda, offset, guiTorpeda.transform.rotation) as GameObject;
 			
 			// Parent the object to the control panel
-			temp.transform.parent = transform;
-			temp.transform.localPosition = offset;
+			newGuiTorpeda.transform.parent = transform;
+			newGuiTorpeda.transform.localPosition = offset;
 			
-			torpedasArray[0] = temp;
+			torpedasArray[0] = newGuiTorpeda;
 			}
 		if (torpedaAmmount <= 20) {
 			torpedasArray = new GameObject[torpedaAmmount];
 			for (int i = 1; i <= torpedaAmmount; i++)
 			{
-			GameObject temp = Instantiate (guiTorpeda, offset, guiTorpeda.transform.rotation) as GameObject;
+			GameObject newGuiTorpeda = Instantiate (guiTorpeda, offset, guiTorpeda.transform.rotation) as GameObject;
 			
 			// Parent the object to the control panel
-			temp.transform.parent = transform;
-			temp.transform.localPosition = offset;
+			newGuiTorpeda.transform.parent = transform;
+			newGuiTorpeda.transform.localPosition = offset;
 			
-			torpedasArray[i-1] = temp;
+			torpedasArray[i-1] = newGuiTorpeda;
 			offset -= new Vector3 (0.01f,0,0);
 			}
 		}

@@ -90,9 +90,9 @@ public class RankUp : MonoBehaviour {
 		}
 	}
 	
-	private void ShowText(string missionDescription){
+	private void ShowText(string description){
 	
-		foreach (char c in missionDescription) 
+		foreach (char c in description) 
 		{
 			tempString += c;
 			count++;

@@ -125,31 +125,31 @@ public class ShipController : MonoBehaviour {
 		if (currentMission == MissionType.convoy)
 			randomSide = 0;
 		
-		Vector3 temp = transform.position;
+		Vector3 position = transform.position;
 		
 		if (randomSide == 0){
-				temp.x = -1.9f;
+				position.x = -1.9f;
 				direction = Vector3.right;
 				if (!lookRight) 
 					DoFlip();
 				}
 		
 		if (randomSide == 1){
-				temp.x = 1.9f;
+				position.x = 1.9f;
 				direction = Vector3.left;
 				 if (lookRight) 
 					DoFlip();
 		}
 		
-		transform.position = temp;
+		transform.position = position;
 
 	}
 	
 	private void DoFlip(){
 
-		Vector3 temp = transform.localScale;
-		temp.x *= -1;
-		transform.localScale = temp;
+		Vector3 scale = transform.localScale;
+		scale.x *= -1;
+		transform.localScale = scale;
 		
 		lookRight = !lookRight;
 	
